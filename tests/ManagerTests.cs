@@ -90,10 +90,9 @@ public class ManagerTests : SceneTest {
 	public void SoundEffectsPlayTheirClips() {
 		SoundsGame sounds = Sounds( "sounds" );
 		AudioSource source = Started( sounds );
-		sounds.PlayButtonClickSound();
-		sounds.PlayWolfAttackingSound();
-		sounds.PlayReloadSound();
-		sounds.PlayFireSound();
+		foreach( Action play in OneShots( sounds ) ) {
+			play();
+		}
 		Assert.Equal( new[] { sounds.btnClick , sounds.wolfAttacking , sounds.Reload , sounds.Fire } , source.played );
 		Assert.Same( sounds.typing , Next( source , sounds.PlayTypingSound ) );
 		Assert.Same( sounds.lost , Next( source , () => sounds.ResultSound( 0 ) ) );
@@ -103,6 +102,11 @@ public class ManagerTests : SceneTest {
 		Assert.Contains( Next( source , sounds.SuccessHitMsg ) , sounds.successHit );
 		Assert.Contains( Next( source , () => sounds.VoiceMsg( 1 ) ) , sounds.bossComing );
 		Assert.Same( sounds.letsFight , Next( source , () => sounds.VoiceMsg( 2 ) ) );
+	}
+	
+	// The sounds that play at once.
+	static Action[] OneShots( SoundsGame sounds ) {
+		return new Action[] { sounds.PlayButtonClickSound , sounds.PlayWolfAttackingSound , sounds.PlayReloadSound , sounds.PlayFireSound };
 	}
 	
 	// The sounds that play only while nothing is playing.
@@ -129,11 +133,7 @@ public class ManagerTests : SceneTest {
 		settings.SetSoundOn( 0 );
 		SoundsGame sounds = Sounds( "sounds" );
 		AudioSource source = Started( sounds );
-		sounds.PlayButtonClickSound();
-		sounds.PlayWolfAttackingSound();
-		sounds.PlayReloadSound();
-		sounds.PlayFireSound();
-		foreach( Action play in Gated( sounds ) ) {
+		foreach( Action play in OneShots( sounds ).Concat( Gated( sounds ) ) ) {
 			play();
 		}
 		sounds.play_attack_sound();
