@@ -55,9 +55,9 @@ public static class Program {
 		
 		Engine.RunFrame( 0.02f );
 		Console.WriteLine( "Level " + settings.GetGameLevel() );
-		ILookup<Boolean, String> stayed = enemies.ToLookup( e => GameObject.Find( e.gameObject.name ) != null , e => e.gameObject.name );
-		Console.WriteLine( "Enemies kept: " + String.Join( ", " , stayed[true] ) + "; destroyed: " + String.Join( ", " , stayed[false] ) );
-		enemies.RemoveAll( e => !stayed[true].Contains( e.gameObject.name ) );
+		ILookup<Boolean, EnemyScript> stayed = enemies.ToLookup( e => GameObject.Find( e.gameObject.name ) != null );
+		Console.WriteLine( "Enemies kept: " + String.Join( ", " , stayed[true].Select( e => e.gameObject.name ) ) + "; destroyed: " + String.Join( ", " , stayed[false].Select( e => e.gameObject.name ) ) );
+		enemies = stayed[true].ToList();
 		Console.WriteLine( "Music: " + musicAS.clip?.name + ( musicAS.isPlaying ? " playing" : " silent" ) );
 		for( Int32 frame = 1; frame <= 800; frame++ ) {
 			if( frame % 100 == 0 ) {

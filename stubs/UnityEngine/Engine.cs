@@ -40,7 +40,7 @@ namespace UnityEngine {
 					Resume( w.owner , w.routine );
 				}
 			}
-			foreach( NavMeshAgent agent in Live().SelectMany( o => o.components ).OfType<NavMeshAgent>() ) {
+			foreach( NavMeshAgent agent in Live<NavMeshAgent>() ) {
 				agent.Move( deltaTime );
 			}
 			foreach( MonoBehaviour b in Behaviours() ) {
@@ -49,12 +49,13 @@ namespace UnityEngine {
 			objects.RemoveAll( o => o.destroyed );
 		}
 		
-		static GameObject[] Live() {
-			return objects.Where( o => !o.destroyed ).ToArray();
+		// The components of type T on objects not destroyed.
+		static T[] Live<T>() {
+			return objects.Where( o => !o.destroyed ).SelectMany( o => o.components ).OfType<T>().ToArray();
 		}
 		
 		static MonoBehaviour[] Behaviours() {
-			return Live().SelectMany( o => o.components ).OfType<MonoBehaviour>().Where( b => b.enabled ).ToArray();
+			return Live<MonoBehaviour>().Where( b => b.enabled ).ToArray();
 		}
 	}
 	
