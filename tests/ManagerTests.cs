@@ -93,7 +93,7 @@ public class ManagerTests : SceneTest {
 		foreach( Action play in OneShots( sounds ) ) {
 			play();
 		}
-		Assert.Equal( new[] { sounds.btnClick , sounds.wolfAttacking , sounds.Reload , sounds.Fire } , source.played );
+		Assert.Equal( new[] { sounds.btnClick , sounds.wolfAttacking , sounds.Reload , sounds.Fire , sounds.attack_sound } , source.played );
 		Assert.Same( sounds.typing , Next( source , sounds.PlayTypingSound ) );
 		Assert.Same( sounds.lost , Next( source , () => sounds.ResultSound( 0 ) ) );
 		Assert.Same( sounds.win , Next( source , () => sounds.ResultSound( 1 ) ) );
@@ -106,7 +106,7 @@ public class ManagerTests : SceneTest {
 	
 	// The sounds that play at once.
 	static Action[] OneShots( SoundsGame sounds ) {
-		return new Action[] { sounds.PlayButtonClickSound , sounds.PlayWolfAttackingSound , sounds.PlayReloadSound , sounds.PlayFireSound };
+		return new Action[] { sounds.PlayButtonClickSound , sounds.PlayWolfAttackingSound , sounds.PlayReloadSound , sounds.PlayFireSound , sounds.play_attack_sound };
 	}
 	
 	// The sounds that play only while nothing is playing.
@@ -129,14 +129,13 @@ public class ManagerTests : SceneTest {
 	}
 	
 	[Fact]
-	public void WithSoundOffOnlyTheAttackSoundPlays() {
+	public void WithSoundOffNothingPlays() {
 		settings.SetSoundOn( 0 );
 		SoundsGame sounds = Sounds( "sounds" );
 		AudioSource source = Started( sounds );
 		foreach( Action play in OneShots( sounds ).Concat( Gated( sounds ) ) ) {
 			play();
 		}
-		sounds.play_attack_sound();
-		Assert.Equal( new[] { sounds.attack_sound } , source.played );
+		Assert.Empty( source.played );
 	}
 }

@@ -151,6 +151,7 @@ public class SoundsGame : MonoBehaviour
 	}
 	
 	public void play_attack_sound()	{		
-		soundAS.PlayOneShot(attack_sound, 1.0f);	
+		if(settingsGO.GetSoundOn() != 0)
+			soundAS.PlayOneShot(attack_sound, 1.0f);	
 	}
 }
