@@ -29,7 +29,7 @@ public class EnemyScript : MonoBehaviour {
 		// Throws if no object named "__SettingsGame" exists, because Find then returns null.
 		settingsGO = ( SettingsGame )GameObject.Find( "__SettingsGame" ).GetComponent(typeof(SettingsGame));
 		levelNum = settingsGO.GetGameLevel();
-		Int32 ll = LevelGO( levelNum );
+		LevelGO( levelNum );
 		if( agent.enabled ) {
 			anim.SetFloat( "WalkSpeed", 0 );
 			// Patrol starts at the first waypoint, so destinations must not be empty.
@@ -110,8 +110,7 @@ public class EnemyScript : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator Attack() {
-		Boolean enabledValue = true;
-		if( agent.enabled == enabledValue ) {
+		if( agent.enabled ) {
 			// The coroutine runs synchronously up to its first yield, so inAttack is set before
 			// the next frame's call checks it.
 			if( Vector3.Distance( target.position , transform.position ) < 4 ) {
@@ -140,11 +139,10 @@ public class EnemyScript : MonoBehaviour {
 	/// example, at level 3 an enemy with pair (2, 3) is destroyed and (2, 2) stays.
 	/// </summary>
 	public virtual Int32 LevelGO( Int32 level ) {
-		Int32 levelSwitch = level;
 		// Stays 2 when this enemy's pair is hidden for the level or is not one of the nine listed,
 		// because a hidden match returns false.
 		Int32 getRes = 2;
-		if( levelSwitch == 1 ) {
+		if( level == 1 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , false ) ) {
@@ -164,7 +162,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 2 ) {
+		} else if( level == 2 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -184,7 +182,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 3 ) {
+		} else if( level == 3 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -204,7 +202,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 4 ) {
+		} else if( level == 4 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -224,7 +222,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 5 ) {
+		} else if( level == 5 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -244,7 +242,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 6 ) {
+		} else if( level == 6 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -264,7 +262,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 7 ) {
+		} else if( level == 7 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -284,7 +282,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 8 ) {
+		} else if( level == 8 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -304,7 +302,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , false ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 9 ) {
+		} else if( level == 9 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
@@ -324,7 +322,7 @@ public class EnemyScript : MonoBehaviour {
 			} else if( SceneObjectVisibility( 3 , 3 , true ) ) {
 				getRes = 0;
 			}
-		} else if( levelSwitch == 10 ) {
+		} else if( level == 10 ) {
 			if( SceneObjectVisibility( 1 , 1 , true ) ) {
 				getRes = 1;
 			} else if( SceneObjectVisibility( 1 , 2 , true ) ) {
