@@ -42,18 +42,18 @@ public class EnemyScript : MonoBehaviour {
 	/// false destroys this game object and returns false.
 	/// </summary>
 	public virtual Boolean SceneObjectVisibility( Int32 type , Int32 counter , Boolean visible ) {
-		Int32 getRes;
-		if( type == enemyNumber && counter == enemyCounter && visible != false ) {
-			getRes = 1;
+		Boolean getRes;
+		if( type == enemyNumber && counter == enemyCounter && visible ) {
+			getRes = true;
 		} else if( type == enemyNumber && counter == enemyCounter && !visible ) {
 			// Unity defers Destroy to the end of the frame, so Start still runs to completion
 			// after this call.
 			Destroy( gameObject );
-			getRes = 0;
+			getRes = false;
 		} else {
-			getRes = 0;
+			getRes = false;
 		}
-		return getRes != 0;
+		return getRes;
 	}
 	
 	public virtual void Update() {
