@@ -12,7 +12,7 @@ public class EnemyScript : MonoBehaviour {
 	public Int32 enemyCounter = 0;
 	private Animator anim;
 	private NavMeshAgent agent;
-	private Int32 i = 0;
+	private Int32 destIndex = 0;
 	private Transform currentDest;
 	private Boolean isAttacking = false;
 	private Boolean inAttack = false;
@@ -33,7 +33,7 @@ public class EnemyScript : MonoBehaviour {
 		if( agent.enabled ) {
 			anim.SetFloat( "WalkSpeed", 0 );
 			// Patrol starts at the first waypoint, so destinations must not be empty.
-			agent.destination = destinations[i].transform.position;
+			agent.destination = destinations[destIndex].transform.position;
 		}
 	}
 	
@@ -62,17 +62,17 @@ public class EnemyScript : MonoBehaviour {
 			// A new coroutine starts every frame. The inAttack flag lets only one of them deal
 			// damage per 0.5 s window.
 			StartCoroutine( Attack() );
-			Single currDist = Vector3.Distance( destinations[i].transform.position , transform.position );
-			currentDest = destinations[i].transform;
+			Single currDist = Vector3.Distance( destinations[destIndex].transform.position , transform.position );
+			currentDest = destinations[destIndex].transform;
 			// Within 5 units of the current waypoint, the index moves to the next one and wraps to
 			// 0 after the last.
 			if( currDist < 5 ) {
-				if( i < destinations.Length - 1 ) {
-					i++;
-					agent.destination = destinations[i].transform.position;
+				if( destIndex < destinations.Length - 1 ) {
+					destIndex++;
+					agent.destination = destinations[destIndex].transform.position;
 				} else {
-					i = 0;
-					agent.destination = destinations[i].transform.position;
+					destIndex = 0;
+					agent.destination = destinations[destIndex].transform.position;
 				}
 			}
 			// Speeds at or below 0.1 count as standing still, so the walk animation does not
